@@ -38,8 +38,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 		protected EditBox ebReorderLevelConfidenceFactor;
 		protected EditBox ebNormalPOLeadTime;
 		protected EditBox ebNormalBidPeriod;
-		protected CheckBox  cbAutomaticRequisition;
-		protected CheckBox  cbAllowOrdering;
+		protected Welririx.UI.Web.Controls.CheckBox  cbAutomaticRequisition;
+		protected Welririx.UI.Web.Controls.CheckBox  cbAllowOrdering;
 		protected GroupBox	gbAssociated;
 		protected EditBox ebLastCount;
 		protected EditBox ebCode;
@@ -52,13 +52,13 @@ namespace Welririx.Inventory.PartCatalogApplet
 		protected DropDownBox DDBCostingMethod;
 		protected EditBox ebAreaAverageCost;
 		protected EditBox ebAveragePartCost;
-		protected CheckBox cbPrimaryLocation;
+		protected Welririx.UI.Web.Controls.CheckBox cbPrimaryLocation;
 		protected GroupBox gbOrderInformation;
 		protected NavigationBar NavigationBar1;
-		protected Button button1;
-		protected Button button2;
-		protected Button button3;
-		protected Button button4;
+		protected Welririx.UI.Web.Controls.Button button1;
+		protected Welririx.UI.Web.Controls.Button button2;
+		protected Welririx.UI.Web.Controls.Button button3;
+		protected Welririx.UI.Web.Controls.Button button4;
 		protected EditBox ebStockArea;
 		protected EditBox ebLocationName;
 		#endregion
