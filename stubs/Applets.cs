@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Welririx.Core;
+using Welririx.Core.Business;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 
@@ -38,7 +39,7 @@ namespace Welririx.UI.Web
 		public Moniker Moniker { get; set; }
 		public Page Page { get; set; }
 		public string SourceID { get; set; }
-		public Hashtable ControlValues { get; } = new Hashtable();
+		public Hashtable ControlValues { get; internal set; } = new Hashtable();
 		public Hashtable Session { get; set; } = new Hashtable();
 
 		/// <summary>
@@ -112,6 +113,8 @@ namespace Welririx.UI.Web
 		public ViewContext VContext { get; set; }
 		public IDictionary Preferences { get; set; }
 		public PageValidationMode PageValidationMode { get; set; }
+		internal VisualApplet Parent { get; set; }
+		internal EventDelegate Callback { get; set; }
 
 		string IVisualApplet.AppletID
 		{
@@ -120,38 +123,61 @@ namespace Welririx.UI.Web
 
 		#region Template methods
 
-		protected virtual Result SetDefaultValues()
+		protected internal virtual Result SetDefaultValues()
 		{
 			return Result.Success;
 		}
 
-		protected virtual void CleanUpStateSettings()
+		protected internal virtual void CleanUpStateSettings()
 		{
 		}
 
-		protected virtual string PageUrl
+		protected internal virtual string PageUrl
 		{
-			get { throw new NotImplementedException(); }
+			get { return null; }
 		}
 
+		/// <summary>
+		/// Shows the applet; its page is PageUrl unless it shows another.
+		/// </summary>
 		public virtual Result InitView()
 		{
-			throw new NotImplementedException();
+			return Result.Success;
 		}
 
-		protected virtual Result InitialLoad()
+		protected internal virtual Result InitialLoad()
 		{
 			return Result.Success;
 		}
 
-		protected virtual Result DeleteGridRows(GridState gs)
+		/// <summary>
+		/// Deletes the components of the grid's deleted rows.
+		/// </summary>
+		protected internal virtual Result DeleteGridRows(GridState gs)
 		{
-			throw new NotImplementedException();
+			Result result = Result.Success;
+			foreach (object key in gs.DeletedKeys)
+			{
+				Component component = gs.Component(key);
+				if (component != null) result += component.Delete();
+			}
+			gs.Refresh(true);
+			return result;
 		}
 
-		protected virtual Result UpdateGridRows(GridState gs)
+		/// <summary>
+		/// Updates the components of the grid's edited rows.
+		/// </summary>
+		protected internal virtual Result UpdateGridRows(GridState gs)
 		{
-			throw new NotImplementedException();
+			Result result = Result.Success;
+			foreach (GridState.GridRow row in gs.UpdatedRows)
+			{
+				row.Apply();
+				result += ((Component)row.Component).Update();
+			}
+			gs.AcceptEdits();
+			return result;
 		}
 
 		#endregion
@@ -196,9 +222,12 @@ namespace Welririx.UI.Web
 			return VContext.ControlValues[GetDecoratedName(id)];
 		}
 
+		/// <summary>
+		/// Sets the control's value and, where the control is bound, its property.
+		/// </summary>
 		public Result SetControlValue(string id, object value)
 		{
-			VContext.ControlValues[GetDecoratedName(id)] = value;
+			Host.SetValue(this, GetDecoratedName(id), value);
 			return Result.Success;
 		}
 
@@ -214,8 +243,18 @@ namespace Welririx.UI.Web
 
 		public Result SetControlValueContaining(string idPart, object value)
 		{
-			VContext.ControlValues[KeyContaining(idPart)] = value;
+			Host.SetValue(this, KeyContaining(idPart), value);
 			return Result.Success;
+		}
+
+		/// <summary>
+		/// The control of the current page that has the key.
+		/// </summary>
+		internal System.Web.UI.Control LiveControl(string key)
+		{
+			Frame frame = Host.TopOf(this);
+			System.Web.UI.Control control;
+			return frame != null && frame.Controls.TryGetValue(key, out control) ? control : null;
 		}
 
 		#endregion
@@ -283,7 +322,7 @@ namespace Welririx.UI.Web
 
 		public object GetComponentProperty(string bindPath)
 		{
-			throw new NotImplementedException();
+			return Host.Bound(this, bindPath);
 		}
 
 		#endregion
@@ -292,7 +331,7 @@ namespace Welririx.UI.Web
 
 		public string PagePath
 		{
-			get { throw new NotImplementedException(); }
+			get { return ""; }
 		}
 
 		public Page Page
@@ -300,59 +339,90 @@ namespace Welririx.UI.Web
 			get { return VContext.Page; }
 		}
 
-		public bool IsClean
-		{
-			set { throw new NotImplementedException(); }
-		}
+		/// <summary>
+		/// The view holds no unsaved changes.
+		/// </summary>
+		public bool IsClean { get; set; }
 
 		public Result SetViewPage(string url)
 		{
-			throw new NotImplementedException();
+			Host.Replace(this, url);
+			return Result.Success;
 		}
 
 		public void SetViewTabTitle(string title)
 		{
-			throw new NotImplementedException();
+			VContext.Recorded.Add("title: " + title);
 		}
 
 		public Result OpenModalWindow(string url, int width, int height, string title)
 		{
-			throw new NotImplementedException();
+			Host.Push(this, url, "modal", title);
+			return Result.Success;
 		}
 
+		/// <summary>
+		/// Closes the modal page, then calls the applet's method with the arguments.
+		/// </summary>
 		public Result CloseModalView(string callbackMethodName, params object[] args)
 		{
-			throw new NotImplementedException();
+			Host.CloseModal(this);
+			Host.Later(this, () => (Result)Host.Invoke(this, callbackMethodName, args));
+			return Result.Success;
 		}
 
+		/// <summary>
+		/// Opens a child applet over this one; its results go to the callback when it closes.
+		/// </summary>
 		public Result CallChildApplet(string appletClassName, EventDelegate callback, params object[] args)
 		{
-			throw new NotImplementedException();
+			return Host.Begin(Host.Create(appletClassName, this, callback), args ?? new object[0]);
 		}
 
+		/// <summary>
+		/// Sets a validation message on each required control of the page that is empty.
+		/// </summary>
 		public bool ValidatePageControls()
 		{
-			throw new NotImplementedException();
+			bool valid = true;
+			Frame frame = Host.TopOf(this);
+			foreach (KeyValuePair<string, System.Web.UI.Control> control in frame == null ? new Dictionary<string, System.Web.UI.Control>() : frame.Controls)
+			{
+				IFrameworkControl framework = (IFrameworkControl)control.Value;
+				object value = VContext.ControlValues[control.Key];
+				if (framework.Required && control.Value.Visible && (value == null || value.ToString().Trim().Length == 0))
+				{
+					SetValidationMessage(control.Key, "A value is required.");
+					valid = false;
+				}
+			}
+			return valid;
 		}
 
 		public Result EnableControl(string controlId, bool enabled)
 		{
-			throw new NotImplementedException();
+			System.Web.UI.WebControls.WebControl control = LiveControl(GetDecoratedName(controlId)) as System.Web.UI.WebControls.WebControl;
+			if (control == null)
+			{
+				return Result.NoDataFound;
+			}
+			control.Enabled = enabled;
+			return Result.Success;
 		}
 
 		public object FindControl(string id)
 		{
-			throw new NotImplementedException();
+			return LiveControl(GetDecoratedName(id)) ?? (Page == null ? null : Host.Find(Page, id));
 		}
 
 		public static object FindControlChild(Page page, string id)
 		{
-			throw new NotImplementedException();
+			return Host.Find(page, id);
 		}
 
 		public object GetByID(string id)
 		{
-			throw new NotImplementedException();
+			return FindControl(id);
 		}
 
 		#endregion
@@ -370,44 +440,70 @@ namespace Welririx.UI.Web
 	/// </summary>
 	public class InfoViewerApplet : VisualApplet
 	{
+		private string m_CompListId;
+
+		/// <summary>
+		/// Shows the record with that key.
+		/// </summary>
 		public virtual Result InitView(object key)
 		{
-			throw new NotImplementedException();
+			Result result = InitInfoViewer(key, null);
+			return result.IsSuccess ? InitView() : result;
 		}
 
+		/// <summary>
+		/// The framework's own next and previous records are not here: the key comes with the click.
+		/// </summary>
 		public virtual Result InfoNextButtonClicked(object val, bool windowClosed)
 		{
-			throw new NotImplementedException();
+			return Result.Success;
 		}
 
 		public virtual Result InfoPreviousButtonClicked(object val, bool windowClosed)
 		{
-			throw new NotImplementedException();
+			return Result.Success;
 		}
 
 		public Result OpenWindow(string url, int width, int height)
 		{
-			throw new NotImplementedException();
+			Host.Push(this, url, "window", null);
+			return Result.Success;
 		}
 
+		/// <summary>
+		/// Notes which component of the list holds the record shown.
+		/// </summary>
 		public Result InitInfoViewer(object key, string compListId)
 		{
-			throw new NotImplementedException();
+			m_CompListId = compListId;
+			return Result.Success;
 		}
 
 		public void SetControlAttributeContaining(string idPart, string attribute, object value)
 		{
-			throw new NotImplementedException();
+			System.Web.UI.Control control = LiveControl(VContext.ControlValues.Keys.Cast<string>().FirstOrDefault(k => k.Contains(idPart)) ?? idPart);
+			if (control != null && attribute == "IsVisible")
+			{
+				control.Visible = (bool)value;
+			}
 		}
 
+		/// <summary>
+		/// Drops the edits: the record is loaded again.
+		/// </summary>
 		public Result DefaultClearRule()
 		{
-			throw new NotImplementedException();
+			Component component = m_CompListId == null ? null : CompList.GetByID(m_CompListId) as Component;
+			return component == null ? Result.Success : component.LoadByKey();
 		}
 
+		/// <summary>
+		/// Loads a view into the tab page that fired the rule; the key is the record the rule is for.
+		/// </summary>
 		public Result FillTab(string sourceId, string key, string ascxPath)
 		{
-			throw new NotImplementedException();
+			TabPage tab = LiveControl(sourceId ?? "") as TabPage;
+			return tab == null ? Result.NoDataFound : tab.LoadContent(ascxPath);
 		}
 	}
 }

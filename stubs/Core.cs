@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 
 namespace Welririx.Core
@@ -133,14 +134,25 @@ namespace Welririx.Core
 		/// </summary>
 		public static object NewComponent(string className, object parent, User user)
 		{
-			Type type = AppDomain.CurrentDomain.GetAssemblies()
-				.Select(a => a.GetType(className, false))
-				.FirstOrDefault(t => t != null);
+			Type type = FindType(className);
 			if (type == null)
 			{
 				throw new ResultException(new Result(1001, ResultSeverity.Error, "Unknown component " + className));
 			}
 			return Activator.CreateInstance(type);
+		}
+
+		/// <summary>
+		/// A class of the application's assemblies (those beside the module too) by full name.
+		/// </summary>
+		internal static Type FindType(string className)
+		{
+			foreach (string file in Directory.GetFiles(Path, "Welririx.*.dll"))
+			{
+				AssemblyName name = AssemblyName.GetAssemblyName(file);
+				if (!AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == name.Name)) Assembly.Load(name);
+			}
+			return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className, false)).FirstOrDefault(t => t != null);
 		}
 
 		public static Welririx.Core.Data.SchemaLoader GetSchemaLoader(object provider)

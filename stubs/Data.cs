@@ -97,6 +97,12 @@ namespace Welririx.Core.Data
 			GroupBy = groupBy;
 			OrderBy = orderBy;
 		}
+
+		internal string Sql(List<object> values)
+		{
+			IDOperativeByCommonID first = SqlQuery.FirstID(Select, Where, GroupBy);
+			return new SqlQuery(first.Module, first.CommonID.Split('.')[0], values).Select(Select, Where, GroupBy, OrderBy);
+		}
 	}
 
 	/// <summary>

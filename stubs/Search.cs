@@ -13,6 +13,11 @@ namespace Welririx.Search
 {
 	public class SearchApplet : VisualApplet
 	{
+		/// <summary>
+		/// The place in the framework's search page that holds the lookup control.
+		/// </summary>
+		internal const string LOOKUP = "phLookup";
+
 		protected bool m_InitialLoad;
 
 		public static string ReturnEditBoxColumnId

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" Inherits="Welririx.Inventory.PartCatalogApplet.AddToCatalogAssetInfo" %>
+<wx:Grid ID="gdAssets" Text="Assets" Bind="PartCatalog.AssociatedAssets" runat="server">
+  <wx:GridColumn ID="gcKey" Text="Key" Bind="Asset.AssetKey" Key="true" runat="server" />
+  <wx:GridColumn ID="gcToType" Text="Asset Type" Bind="Asset.AssetType.Description" runat="server" />
+  <wx:GridColumn ID="gcUnitID2" Text="Unit ID" Bind="Asset.UnitID" runat="server" />
+  <wx:GridColumn ID="gcQuantity" Text="Quantity" Bind="Quantity" runat="server" />
+  <wx:GridColumn ID="gcUsageDescription" Text="Usage" Bind="Description" runat="server" />
+</wx:Grid>
+<wx:NavigationBar ID="nbAddToCatalog" runat="server">
+  <wx:Button ID="btnAdd" Text="Add Assets" Method="OnAssetsAdd" runat="server" />
+  <wx:Button ID="btnInfoPrevious" Text="Previous" Method="GetPreviousPage" runat="server" />
+  <wx:Button ID="btnInfoNext" Text="Next" Method="GetNextPage" runat="server" />
+  <wx:Button ID="btnSaveCatalog" Text="Save" Method="SaveCatalog" runat="server" />
+</wx:NavigationBar>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<wx:GroupBox ID="gbAttachments" Text="Attachments: none" runat="server" />

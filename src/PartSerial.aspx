@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="Welririx.UI.Web.Controls.Page" %>
+<wx:Grid ID="gdLots" Text="Serial Numbers" Bind="PartLotInfoCollection" runat="server">
+  <wx:GridColumn ID="PRTLOTKEY" Text="Key" Bind="PRTLOTKEY" Key="true" runat="server" />
+  <wx:GridColumn ID="SERIALNUM" Text="Serial Number" Bind="SERIALNUM" runat="server" />
+</wx:Grid>
