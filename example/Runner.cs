@@ -37,18 +37,19 @@ namespace Welririx.Inventory.PartCatalogApplet.Runner
 			List<string> words = Split(line);
 			if (words.Count == 0) return "";
 			object[] args = words.Skip(2).Select(Argument).ToArray();
+			string text = string.Join(" ", words.Skip(2).Select(Text));
 			switch (words[0])
 			{
 				case "open":
 					return s_Host.Open(words[1], args);
 				case "set":
-					return s_Host.Set(words[1], string.Join(" ", words.Skip(2)));
+					return s_Host.Set(words[1], text);
 				case "click":
 					return s_Host.Click(words[1], args);
 				case "select":
 					return s_Host.Select(words[1], words.Skip(2).Select(int.Parse).ToArray());
 				case "edit":
-					return s_Host.Edit(words[1], int.Parse(words[2]), words[3], string.Join(" ", words.Skip(4)));
+					return s_Host.Edit(words[1], int.Parse(words[2]), words[3], string.Join(" ", words.Skip(4).Select(Text)));
 				case "delete":
 					return s_Host.Delete(words[1], int.Parse(words[2]));
 				case "show":
@@ -62,7 +63,8 @@ namespace Welririx.Inventory.PartCatalogApplet.Runner
 		}
 
 		/// <summary>
-		/// Words split at spaces; a word in double quotes may hold spaces.
+		/// Words split at spaces; a word in double quotes may hold spaces, and keeps a leading quote
+		/// to say it is text.
 		/// </summary>
 		private static List<string> Split(string line)
 		{
@@ -70,17 +72,23 @@ namespace Welririx.Inventory.PartCatalogApplet.Runner
 			string[] pieces = line.Trim().Split('"');
 			for (int i = 0; i < pieces.Length; i++)
 			{
-				if (i % 2 == 1) words.Add(pieces[i]);
+				if (i % 2 == 1) words.Add("\"" + pieces[i]);
 				else words.AddRange(pieces[i].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
 			}
 			return words;
 		}
 
+		private static string Text(string word)
+		{
+			return word.TrimStart('"');
+		}
+
 		/// <summary>
-		/// A word that looks like an integer or true/false is passed as one.
+		/// A word that looks like an integer or true/false is passed as one; a quoted word as text.
 		/// </summary>
 		private static object Argument(string word)
 		{
+			if (word.StartsWith("\"")) return Text(word);
 			int number;
 			bool flag;
 			if (int.TryParse(word, out number)) return number;

@@ -452,15 +452,18 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// The framework's own next and previous records are not here: the key comes with the click.
+		/// Another record is shown: the view, grids too, takes it anew after the click. (The
+		/// framework's own list of records is not here: the key comes with the click.)
 		/// </summary>
 		public virtual Result InfoNextButtonClicked(object val, bool windowClosed)
 		{
+			Host.TopOf(this).Reload = true;
 			return Result.Success;
 		}
 
 		public virtual Result InfoPreviousButtonClicked(object val, bool windowClosed)
 		{
+			Host.TopOf(this).Reload = true;
 			return Result.Success;
 		}
 

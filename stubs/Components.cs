@@ -612,10 +612,13 @@ namespace Welririx.AssetManagement
 			UseParentLineage = true;
 		}
 
+		/// <summary>
+		/// Adds a link in memory, its asset loaded to be shown.
+		/// </summary>
 		public Result Add(IAssociatedPart associatedPart)
 		{
 			AddInMemory((Component)associatedPart);
-			return Result.Success;
+			return ((Component)associatedPart.Asset).LoadByKey();
 		}
 	}
 }

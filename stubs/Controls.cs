@@ -9,6 +9,7 @@ using System.Web;
 using System.Web.UI;
 using Welririx.Core;
 using Welririx.Core.Business;
+using Welririx.Core.Data;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Events;
 using WebControl = System.Web.UI.WebControls.WebControl;
@@ -165,7 +166,6 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		internal override bool HasValue { get { return true; } }
-		internal override object MarkupValue { get { return ""; } }
 
 		protected override void Render(HtmlTextWriter writer)
 		{
@@ -223,7 +223,6 @@ namespace Welririx.UI.Web.Controls
 		public event EventHandler TextChanged;
 
 		internal override bool HasValue { get { return true; } }
-		internal override object MarkupValue { get { return ""; } }
 
 		protected override void Render(HtmlTextWriter writer)
 		{
@@ -248,6 +247,11 @@ namespace Welririx.UI.Web.Controls
 		/// The applet method that deletes the grid's deleted rows; DeleteGridRows where none is named.
 		/// </summary>
 		public string DeleteMethod { get; set; }
+
+		/// <summary>
+		/// The component a search grid's rows are, e.g. "Inventory.PartCatalog".
+		/// </summary>
+		public string Component { get; set; }
 
 		internal override bool HasValue { get { return true; } }
 		internal override bool IsInput { get { return false; } }
@@ -275,8 +279,28 @@ namespace Welririx.UI.Web.Controls
 	{
 	}
 
+	/// <summary>
+	/// Chooses an asset type: its drop-down (id_ddl) lists the types, NONE first.
+	/// </summary>
 	public class AssetControl : FrameworkControl
 	{
+		public const string NONE = "Welririx.AssetManagement.AssetControl_NULLApplet";
+
+		/// <summary>
+		/// The drop-down's bind and the method its choice fires.
+		/// </summary>
+		public string TypeBind { get; set; }
+		public string TypeMethod { get; set; }
+
+		protected override void OnInit(EventArgs e)
+		{
+			base.OnInit(e);
+			DropDownBox types = new DropDownBox { ID = ID + "_ddl", Bind = TypeBind, Method = TypeMethod, Text = Text };
+			types.Items.Add(new DropDownItem("(none)", NONE));
+			types.Items.AddRange(Database.Query("SELECT ASSETTYPE, DESCR FROM ASSETTYPE ORDER BY ASSETTYPE", new object[0])
+				.Select(r => new DropDownItem(Convert.ToString(r["DESCR"]), Convert.ToString(r["ASSETTYPE"]))));
+			Controls.Add(types);
+		}
 	}
 
 	public class SearchGridLayout : FrameworkControl
@@ -287,8 +311,15 @@ namespace Welririx.UI.Web.Controls
 	{
 	}
 
+	/// <summary>
+	/// Holds tab pages, and nothing else.
+	/// </summary>
 	public class TabPane : FrameworkControl
 	{
+		protected override void AddParsedSubObject(object obj)
+		{
+			if (obj is TabPage) base.AddParsedSubObject(obj);
+		}
 	}
 
 	/// <summary>
@@ -413,6 +444,27 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		/// <summary>
+		/// Takes a table's rows, each cell by its column's name and caption.
+		/// </summary>
+		internal void Fill(System.Data.DataTable table)
+		{
+			Columns.Clear();
+			Columns.AddRange(table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+			List<GridRow> rows = table.Rows.Cast<System.Data.DataRow>().Select(r =>
+			{
+				GridRow row = new GridRow { Key = r[0] };
+				foreach (System.Data.DataColumn column in table.Columns)
+				{
+					row.Cells.Set(column.ColumnName, r[column] is DBNull ? null : r[column]);
+					if (column.Caption != column.ColumnName) row.Cells.Alias(column.Caption, column.ColumnName);
+				}
+				return row;
+			}).ToList();
+			Source = () => rows;
+			Refresh(true);
+		}
+
+		/// <summary>
 		/// Takes the rows anew; the selection, edits and deletions are done with.
 		/// </summary>
 		public Result Refresh(bool reload)
@@ -486,6 +538,11 @@ namespace Welririx.UI.Web.Controls
 			public GridCell this[string column]
 			{
 				get { return m_Cells.Where(c => c.Key == column).Select(c => c.Value).FirstOrDefault(); }
+			}
+
+			internal void Alias(string caption, string column)
+			{
+				m_Cells.Add(new KeyValuePair<string, GridCell>(caption, this[column]));
 			}
 
 			internal void Set(string column, object value)

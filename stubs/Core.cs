@@ -157,7 +157,7 @@ namespace Welririx.Core
 
 		public static Welririx.Core.Data.SchemaLoader GetSchemaLoader(object provider)
 		{
-			throw new NotImplementedException();
+			return new Welririx.Core.Data.SchemaLoader();
 		}
 	}
 
@@ -213,9 +213,12 @@ namespace Welririx.Core
 			return false;
 		}
 
+		/// <summary>
+		/// The database the user works in.
+		/// </summary>
 		public object GetProvider()
 		{
-			throw new NotImplementedException();
+			return Welririx.Core.Data.Database.Path;
 		}
 	}
 

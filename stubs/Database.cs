@@ -104,6 +104,27 @@ namespace Welririx.Core.Data
 			return rows;
 		}
 
+		/// <summary>
+		/// Fills a table with the rows of a query, its columns in the query's order.
+		/// </summary>
+		public static void Fill(System.Data.DataTable table, string sql, IList<object> values)
+		{
+			using (SqliteCommand command = Command(sql, values))
+			using (SqliteDataReader reader = command.ExecuteReader())
+			{
+				for (int i = 0; i < reader.FieldCount; i++)
+				{
+					table.Columns.Add(reader.GetName(i), typeof(object));
+				}
+				while (reader.Read())
+				{
+					object[] row = new object[reader.FieldCount];
+					reader.GetValues(row);
+					table.Rows.Add(row);
+				}
+			}
+		}
+
 		public static long LastKey()
 		{
 			using (SqliteCommand command = Command("SELECT last_insert_rowid()", new object[0]))
@@ -226,7 +247,7 @@ namespace Welririx.Core.Data
 
 		static Tables()
 		{
-			Add("Inventory.PartCatalog", "PRTCAT", "PRTKEY", "PartKey=PRTKEY,PartNumber=PRTNUM,Description=DESCR,PartClassification.Code=CLASSCODE,PartSubClass=SUBCLASS,IsStocked=ISSTOCKED,IsKit=ISKIT,IsDeleted=ISDELETED");
+			Add("Inventory.PartCatalog", "PRTCAT", "PRTKEY", "PartKey=PRTKEY,PartNumber=PRTNUM,Description=DESCR,PartClassification.Code=CLASSCODE,PartSubClass=SUBCLASS,HazardCode=HAZCODE,ObjectCode=OBJCODE,LedgerCode=LEDGERCODE,IsStocked=ISSTOCKED,IsKit=ISKIT,IsDeleted=ISDELETED");
 			Add("Inventory.KitPart", "KITPART", "KITPARTKEY", "Quantity=QUANTITY,Part>Inventory.PartCatalog:PRTKEY,Kit>Inventory.PartCatalog:KITPRTKEY");
 			Add("Inventory.PartSubstitute", "PRTSUB", "PRTSUBKEY", "Part>Inventory.PartCatalog:PRTKEY,Substitute>Inventory.PartCatalog:SUBPRTKEY");
 			Add("Inventory.StockArea", "STOCKAREA", "STKAREAKEY", "StockAreaKey=STKAREAKEY,StockArea=STKAREA,IsDeleted=ISDELETED");
@@ -236,7 +257,8 @@ namespace Welririx.Core.Data
 			Add("Inventory.PartLotInfo", "PRTLOT", "PRTLOTKEY", "LotNumber=LOTNUM,SerialNumber=SERIALNUM,Part>Inventory.PartCatalog:PRTKEY,LocationPartLots<Inventory.LocationPartLot:PRTLOTKEY");
 			Add("Inventory.PartReserveTransaction", "PRTTRNV", "PRTTRNVKEY", "Part>Inventory.PartCatalog:PRTKEY");
 			Add("AssetManagement.Asset", "ASSET", "ASSETKEY", "AssetKey=ASSETKEY,UnitID=UNITID,Description=DESCR,UnitType=UNITTYPE,ExpireDate=EXPDATE,AssetType>AssetManagement.AssetType:ASSETTYPE");
-			Add("AssetManagement.AssetType", "ASSETTYPE", "ASSETTYPE", "AssetType=ASSETTYPE,Description=DESCR");
+			Add("AssetManagement.AssetType", "ASSETTYPE", "ASSETTYPE", "AssetType=ASSETTYPE,Description=DESCR,UnitTypeComponentMoniker=UNITTYPEMONIKER");
+			Add("AssetManagement.UnitType", "UNITTYPE", "UNITTYPEKEY", "Code=CODE,Description=DESCR,AssetType>AssetManagement.AssetType:ASSETTYPE");
 			Add("AssetManagement.AssociatedPart", "ASSOCPART", "ASSOCPARTKEY", "Quantity=QUANTITY,Description=DESCR,Asset>AssetManagement.Asset:ASSETKEY,Part>Inventory.PartCatalog:PRTKEY");
 			Add("Inventory.MaterialsManagement.PurchaseOrder", "INVENTORY_MATERIALSMANAGEMENT.PURCHASEORDER", "POKEY", "ReferenceNumber=REFNUM");
 			Add("Inventory.MaterialsManagement.PurchaseOrderLineItem", "INVENTORY_MATERIALSMANAGEMENT.POLINEITEM", "POLINEITEMKEY", "PurchaseOrder>Inventory.MaterialsManagement.PurchaseOrder:POKEY,PartCatalog>Inventory.PartCatalog:PARTCAT");
@@ -379,8 +401,12 @@ namespace Welririx.Core.Data
 
 		public string Select(DBOperativeCollection select, IEnumerable<DBOperative> where, DBOperativeCollection groupBy, DBOperativeCollection order)
 		{
-			string columns = select == null || select.Count == 0 ? m_Root.Alias + ".*"
-				: string.Join(", ", select.Select(o => o is IDOperativeByCommonID ? Operand(o) + " AS " + Operand(o).Split('.').Last() : Operand(o)));
+			return Select(select == null || select.Count == 0 ? m_Root.Alias + ".*"
+				: string.Join(", ", select.Select(o => o is IDOperativeByCommonID ? Operand(o) + " AS " + Operand(o).Split('.').Last() : Operand(o))), where, groupBy, order);
+		}
+
+		public string Select(string columns, IEnumerable<DBOperative> where, DBOperativeCollection groupBy, DBOperativeCollection order)
+		{
 			string criteria = Where(where);
 			string groups = groupBy == null ? "" : string.Join(", ", groupBy.Select(Operand));
 			string orders = order == null ? "" : string.Join(", ", order.Select(o =>

@@ -30,6 +30,7 @@ namespace Welririx.UI.Web
 		public string Title;
 		public bool Loaded;
 		public bool Rendered;
+		public bool Reload;
 		public string Html = "";
 		public Hashtable Values = new Hashtable();
 		public readonly Dictionary<string, System.Web.UI.Control> Controls = new Dictionary<string, System.Web.UI.Control>();
@@ -113,8 +114,9 @@ namespace Welririx.UI.Web
 			return Command(() =>
 			{
 				GridState state = Grid(grid);
+				List<GridState.GridRow> selected = rows.Select(r => state.Rows[r - 1]).ToList();
 				state.SelectedRows.Clear();
-				state.SelectedRows.AddRange(rows.Select(r => state.Rows[r - 1]));
+				state.SelectedRows.AddRange(selected);
 				return Result.Success;
 			});
 		}
@@ -330,8 +332,8 @@ namespace Welririx.UI.Web
 				{
 					KeyValuePair<VisualApplet, Func<Result>> next = s_Queue.Dequeue();
 					Frame frame = TopOf(next.Key);
-					if (frame != null) Run(frame, next.Value);
-					else Guard(next.Value);
+					Result result = frame != null ? Run(frame, next.Value) : Guard(next.Value);
+					if (result != null && result.HasFailed) Recorded.Add("result: " + result);
 					continue;
 				}
 				Frame top = Top;
@@ -347,7 +349,8 @@ namespace Welririx.UI.Web
 				.OrderBy(m => m.GetParameters().Length == args.Length ? 0 : 1)
 				.FirstOrDefault(m => m.GetParameters().Length == args.Length || IsParams(m));
 			if (info == null) throw new MissingMethodException(target.GetType().Name, method);
-			object[] actual = IsParams(info) && !(args.Length == 1 && args[0] is object[]) ? new object[] { args } : args;
+			object[] actual = IsParams(info) && !(args.Length == 1 && args[0] is object[]) ? new object[] { args }
+				: args.Zip(info.GetParameters(), (a, p) => a == null || p.ParameterType.IsInstanceOfType(a) ? a : Convert.ChangeType(a, p.ParameterType)).ToArray();
 			object result = Unwrap(() => info.Invoke(target, actual));
 			return result as Result ?? Result.Success;
 		}
@@ -430,7 +433,8 @@ namespace Welririx.UI.Web
 
 		/// <summary>
 		/// Called when a framework page loads: binds the page to its applet, runs InitialLoad on
-		/// the page's first load and the pending action, and binds back.
+		/// the page's first load and the pending action, and binds back. Edit boxes hold no value
+		/// until the page is first posted back; then an empty one holds "".
 		/// </summary>
 		internal static void PageLoaded(Controls.Page page)
 		{
@@ -454,11 +458,16 @@ namespace Welririx.UI.Web
 			}
 			if (s_Action != null)
 			{
+				foreach (string key in frame.Controls.Where(c => c.Value is Controls.EditBox || c.Value is Controls.HTMLComments).Select(c => c.Key).Where(k => frame.Values[k] == null))
+				{
+					frame.Values[key] = "";
+				}
 				BindIn(frame);
 				Guard(s_Action);
 				s_Action = null;
 				Walk(frame, page);
-				BindOut(frame, false);
+				BindOut(frame, frame.Reload);
+				frame.Reload = false;
 			}
 		}
 
@@ -531,7 +540,9 @@ namespace Welririx.UI.Web
 					}
 					if (framework.HasValue && !frame.Values.ContainsKey(key))
 					{
-						frame.Values[key] = framework.Bind != null && !(control is Controls.Grid) ? Bound(frame.Applet, framework.Bind) ?? framework.MarkupValue : framework.MarkupValue;
+						Controls.Grid grid = control as Controls.Grid;
+						frame.Values[key] = framework.Bind != null && grid == null ? Bound(frame.Applet, framework.Bind) ?? framework.MarkupValue : framework.MarkupValue;
+						if (grid != null && grid.Bind != null) FillGrid(frame, grid, (GridState)frame.Values[key]);
 					}
 				}
 				Walk(frame, control);
@@ -564,11 +575,19 @@ namespace Welririx.UI.Web
 				}
 				else if (grids)
 				{
-					GridState state = frame.Values[control.Key] as GridState ?? new GridState { ID = control.Key, Bind = grid.Bind };
-					frame.Values[control.Key] = state;
-					state.Fill(grid, () => Bound(frame.Applet, grid.Bind) as IEnumerable);
+					FillGrid(frame, grid, (GridState)frame.Values[control.Key]);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Shows a bound grid's collection; the grid takes it anew on each refresh.
+		/// </summary>
+		private static void FillGrid(Frame frame, Controls.Grid grid, GridState state)
+		{
+			VisualApplet applet = frame.Applet;
+			string bind = grid.Bind;
+			state.Fill(grid, () => Bound(applet, bind) as IEnumerable);
 		}
 
 		/// <summary>
