@@ -151,15 +151,18 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// Deletes the components of the grid's deleted rows.
+		/// Deletes the components of the grid's deleted rows, from the database and the collection.
 		/// </summary>
 		protected internal virtual Result DeleteGridRows(GridState gs)
 		{
 			Result result = Result.Success;
+			ComponentCollection collection = GetComponentProperty(gs.Bind) as ComponentCollection;
 			foreach (object key in gs.DeletedKeys)
 			{
 				Component component = gs.Component(key);
-				if (component != null) result += component.Delete();
+				if (component == null) continue;
+				result += component.Delete();
+				if (collection != null) collection.Remove(component);
 			}
 			gs.Refresh(true);
 			return result;

@@ -204,7 +204,7 @@ namespace Welririx.UI.Web
 		private static string View()
 		{
 			return "view: " + (Frames.Count == 0 ? "(none)" : string.Join(" > ", Frames.Select(f => (f.Kind == "page" ? f.Applet.GetType().Name + " " : f.Kind + " ")
-				+ f.Url.TrimStart('/') + (f.Contents.Count > 0 ? " [" + string.Join(", ", f.Contents.Values.Select(v => v.TrimStart('/'))) + "]" : "")))) + Environment.NewLine;
+				+ f.Url.TrimStart('/') + (f.Contents.ContainsKey(Welririx.Search.SearchApplet.LOOKUP) ? " [" + f.Contents[Welririx.Search.SearchApplet.LOOKUP].TrimStart('/') + "]" : "")))) + Environment.NewLine;
 		}
 
 		private static GridState Grid(string grid)

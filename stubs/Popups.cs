@@ -15,6 +15,7 @@ namespace Welririx.UI.Web
 	public abstract class PopupApplet : ChildVisualApplet
 	{
 		private string m_Find;
+		private string m_Current;
 
 		/// <summary>
 		/// What a cancel hands back.
@@ -31,9 +32,13 @@ namespace Welririx.UI.Web
 			get { return new object[] { GetControlValue("ebFind") ?? "" }; }
 		}
 
-		protected Result Show(string find)
+		/// <summary>
+		/// Opens the popup searching for the text; the row whose value is current comes selected.
+		/// </summary>
+		protected Result Show(string find, string current = null)
 		{
 			m_Find = find ?? "";
+			m_Current = current;
 			Host.Push(this, PagePath + "/Popup.aspx", "modal", null);
 			return Result.Success;
 		}
@@ -41,7 +46,10 @@ namespace Welririx.UI.Web
 		protected internal override Result InitialLoad()
 		{
 			SetControlValue("ebFind", m_Find);
-			return Search();
+			Result result = Search();
+			GridState state = (GridState)GetControlValue("gdPopup");
+			state.SelectedRows.AddRange(state.Rows.Where(r => Equals(r.Cells["Value"].Value, m_Current)));
+			return result;
 		}
 
 		public Result Search()
@@ -112,7 +120,7 @@ namespace Welririx.AssetManagement.AgencyDefined
 		{
 			m_AssetType = assetType;
 			m_Cancel = new object[0];
-			return Show(unitType);
+			return Show("", unitType);
 		}
 
 		protected override object[] Values
