@@ -1,40 +1,26 @@
-using System.Xml;
-using Welririx.Core;
-using Welririx.Inventory.PartCatalogApplet;
-using Welririx.UI.Web.Controls;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Welririx.Inventory.PartCatalogApplet.Tests
 {
-	public class CostingMethodTests
+	public class CostingMethodTests : RunnerTest
 	{
 		/// <summary>
-		/// The costing-method list that CatalogApplet and CatalogInfoViewerApplet fill on the stock
-		/// information page: DropdownSource over the shipped file, read with the applets' loop.
+		/// The stock information page lists the costing methods of the shipped CostingMethod.config,
+		/// each once with its value, and chooses the default.
 		/// </summary>
 		[Fact]
-		public void ShippedCostingMethodsAreListedOnceWithTheDefault()
+		public void StockInformationPageListsEachCostingMethodOnceWithTheDefault()
 		{
-			DropdownSource source = new DropdownSource();
-			source.FileName = ServerApplication.Path + "\\CostingMethod.config";
-			DropDownBox ddbCM = new DropDownBox();
+			string file = Path.GetTempFileName();
+			Run(WIZARD, "click OpenStockInformationWin", "html " + file);
+			string select = Regex.Match(File.ReadAllText(file), "<select id=\"DDBCostingMethod\".*?</select>").Value;
 
-			XmlTextReader reader = null;
-			Result result = source.GetData(out reader);
-			Assert.True(result.IsSuccess);
-			while (!reader.EOF && reader.NodeType != XmlNodeType.EndElement)
-			{
-				ddbCM.Items.Add(new DropDownItem(reader.GetAttribute("display"), reader.GetAttribute("val"), null));
-				if (reader.GetAttribute("default") == "True")
-				{
-					ddbCM.DefaultValue = reader.GetAttribute("val");
-				}
-				reader.Read();
-			}
-
-			Assert.Equal(new[] { "AVG", "FIFO", "LIFO", "STD" }, ddbCM.Items.ConvertAll(i => i.Value));
-			Assert.Equal("Average Cost", ddbCM.Items[0].Display);
-			Assert.Equal("AVG", ddbCM.DefaultValue);
+			Assert.Equal(new[] { "AVG", "FIFO", "LIFO", "STD" }, Regex.Matches(select, "value=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.Contains("<option value=\"AVG\" selected=\"selected\">Average Cost</option>", select);
+			Assert.Contains("DDBCostingMethod = AVG", Run("show"));
 		}
 	}
 }
