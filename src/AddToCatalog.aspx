@@ -2,10 +2,10 @@
 <wx:GroupBox ID="gbSelectViews" Text="Part" runat="server">
   <wx:EditBox ID="ebPartNumber" Text="Part Number" Bind="PartCatalog.PartNumber" Required="true" runat="server" />
   <wx:EditBox ID="ebPartDescription" Text="Description" Bind="PartCatalog.Description" runat="server" />
-  <wx:CheckBox ID="cbSubstituteView" Text="Substitutes" runat="server" />
-  <wx:CheckBox ID="cbSubstitutedForView" Text="Substituted For" runat="server" />
+  <wx:CheckBox ID="cbSubstituteView" Text="Substitutes" Method="OnSubstituteChange" runat="server" />
+  <wx:CheckBox ID="cbSubstitutedForView" Text="Substituted For" Method="OnSubstitutedForChange" runat="server" />
   <wx:CheckBox ID="cbAssetsView" Text="Assets" runat="server" />
-  <wx:CheckBox ID="cbStorageView" Text="Storage" runat="server" />
+  <wx:CheckBox ID="cbStorageView" Text="Storage" Method="OnStorageChange" runat="server" />
 </wx:GroupBox>
 <wx:NavigationBar ID="nbAddToCatalog" runat="server">
   <wx:Button ID="button1" Text="Next" Method="OpenAdditionalInfo" runat="server" />
