@@ -207,12 +207,13 @@ namespace Welririx.UI.Web
 		#region Control values
 
 		/// <summary>
-		/// The key of the control value for that id: the id itself, else the key that ends with it.
+		/// The key of the control value for that id: the id itself, else the key that ends with it;
+		/// null where the page posted no such value.
 		/// </summary>
 		public string GetDecoratedName(string id)
 		{
 			if (VContext.ControlValues.ContainsKey(id)) return id;
-			return VContext.ControlValues.Keys.Cast<string>().FirstOrDefault(k => k.EndsWith(id)) ?? id;
+			return VContext.ControlValues.Keys.Cast<string>().FirstOrDefault(k => k.EndsWith(id));
 		}
 
 		private string KeyContaining(string idPart)
@@ -222,7 +223,7 @@ namespace Welririx.UI.Web
 
 		public object GetControlValue(string id)
 		{
-			return VContext.ControlValues[GetDecoratedName(id)];
+			return VContext.ControlValues[GetDecoratedName(id) ?? id];
 		}
 
 		/// <summary>
@@ -230,7 +231,7 @@ namespace Welririx.UI.Web
 		/// </summary>
 		public Result SetControlValue(string id, object value)
 		{
-			Host.SetValue(this, GetDecoratedName(id), value);
+			Host.SetValue(this, GetDecoratedName(id) ?? Host.Key(Host.TopOf(this), id), value);
 			return Result.Success;
 		}
 
@@ -251,13 +252,13 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// The control of the current page that has the key.
+		/// The control of the current page whose key is the id or ends with it.
 		/// </summary>
-		internal System.Web.UI.Control LiveControl(string key)
+		internal System.Web.UI.Control LiveControl(string id)
 		{
 			Frame frame = Host.TopOf(this);
 			System.Web.UI.Control control;
-			return frame != null && frame.Controls.TryGetValue(key, out control) ? control : null;
+			return frame != null && frame.Controls.TryGetValue(Host.Key(frame, id), out control) ? control : null;
 		}
 
 		#endregion
@@ -404,7 +405,7 @@ namespace Welririx.UI.Web
 
 		public Result EnableControl(string controlId, bool enabled)
 		{
-			System.Web.UI.WebControls.WebControl control = LiveControl(GetDecoratedName(controlId)) as System.Web.UI.WebControls.WebControl;
+			System.Web.UI.WebControls.WebControl control = LiveControl(controlId) as System.Web.UI.WebControls.WebControl;
 			if (control == null)
 			{
 				return Result.NoDataFound;
@@ -415,7 +416,7 @@ namespace Welririx.UI.Web
 
 		public object FindControl(string id)
 		{
-			return LiveControl(GetDecoratedName(id)) ?? (Page == null ? null : Host.Find(Page, id));
+			return LiveControl(id) ?? (Page == null ? null : Host.Find(Page, id));
 		}
 
 		public static object FindControlChild(Page page, string id)
@@ -487,7 +488,8 @@ namespace Welririx.UI.Web
 
 		public void SetControlAttributeContaining(string idPart, string attribute, object value)
 		{
-			System.Web.UI.Control control = LiveControl(VContext.ControlValues.Keys.Cast<string>().FirstOrDefault(k => k.Contains(idPart)) ?? idPart);
+			Frame frame = Host.TopOf(this);
+			System.Web.UI.Control control = frame == null ? null : frame.Controls.Where(c => c.Key.Contains(idPart)).Select(c => c.Value).FirstOrDefault();
 			if (control != null && attribute == "IsVisible")
 			{
 				control.Visible = (bool)value;

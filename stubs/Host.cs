@@ -433,8 +433,8 @@ namespace Welririx.UI.Web
 
 		/// <summary>
 		/// Called when a framework page loads: binds the page to its applet, runs InitialLoad on
-		/// the page's first load and the pending action, and binds back. Edit boxes hold no value
-		/// until the page is first posted back; then an empty one holds "".
+		/// the page's first load and the pending action, and binds back. An edit box with no value
+		/// posts none until the page is first posted back; then an empty one holds "".
 		/// </summary>
 		internal static void PageLoaded(Controls.Page page)
 		{
@@ -443,6 +443,7 @@ namespace Welririx.UI.Web
 			VisualApplet applet = frame.Applet;
 			applet.VContext.Page = page;
 			applet.VContext.ControlValues = frame.Values;
+			frame.Controls.Clear();
 			foreach (KeyValuePair<string, string> content in frame.Contents.ToList())
 			{
 				System.Web.UI.Control container = Find(page, content.Key);
@@ -458,7 +459,7 @@ namespace Welririx.UI.Web
 			}
 			if (s_Action != null)
 			{
-				foreach (string key in frame.Controls.Where(c => c.Value is Controls.EditBox || c.Value is Controls.HTMLComments).Select(c => c.Key).Where(k => frame.Values[k] == null))
+				foreach (string key in frame.Controls.Where(c => c.Value is Controls.EditBox || c.Value is Controls.HTMLComments).Select(c => c.Key).Where(k => frame.Values[k] == null).ToList())
 				{
 					frame.Values[key] = "";
 				}
@@ -512,10 +513,13 @@ namespace Welririx.UI.Web
 			return control.ID;
 		}
 
-		private static string Key(Frame frame, string id)
+		/// <summary>
+		/// The key of the view's control or value that is the id or ends with it.
+		/// </summary>
+		internal static string Key(Frame frame, string id)
 		{
-			if (frame.Values.ContainsKey(id)) return id;
-			return frame.Values.Keys.Cast<string>().FirstOrDefault(k => k.EndsWith(id)) ?? id;
+			IEnumerable<string> keys = frame == null ? new string[0] : frame.Values.Keys.Cast<string>().Concat(frame.Controls.Keys);
+			return keys.FirstOrDefault(k => k == id) ?? keys.FirstOrDefault(k => k.EndsWith(id)) ?? id;
 		}
 
 		/// <summary>
@@ -530,9 +534,10 @@ namespace Welririx.UI.Web
 				if (framework != null && control.ID != null)
 				{
 					string key = KeyOf(control);
+					bool seen = frame.Controls.ContainsKey(key);
 					frame.Controls[key] = control;
 					object[] state;
-					if (frame.States.TryGetValue(key, out state))
+					if (!seen && frame.States.TryGetValue(key, out state))
 					{
 						if (control is System.Web.UI.WebControls.WebControl) ((System.Web.UI.WebControls.WebControl)control).Enabled = (bool)state[0];
 						control.Visible = (bool)state[1];
@@ -541,7 +546,8 @@ namespace Welririx.UI.Web
 					if (framework.HasValue && !frame.Values.ContainsKey(key))
 					{
 						Controls.Grid grid = control as Controls.Grid;
-						frame.Values[key] = framework.Bind != null && grid == null ? Bound(frame.Applet, framework.Bind) ?? framework.MarkupValue : framework.MarkupValue;
+						object value = framework.Bind != null && grid == null ? Bound(frame.Applet, framework.Bind) ?? framework.MarkupValue : framework.MarkupValue;
+						if (value != null || !(control is Controls.EditBox || control is Controls.HTMLComments)) frame.Values[key] = value;
 						if (grid != null && grid.Bind != null) FillGrid(frame, grid, (GridState)frame.Values[key]);
 					}
 				}

@@ -38,7 +38,7 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 		{
 			string shown = Run(VIEWER + "5", "show");
 			Assert.Contains("ebPartClassification = KT", shown);
-			Assert.Contains("HTMLComments = ", shown);
+			Assert.Contains("HTMLComments = Keep dry", shown);
 			Assert.DoesNotContain("gdStorage", shown);
 			Assert.DoesNotContain("gdReserves", shown);
 
