@@ -380,19 +380,32 @@ namespace Welririx.Inventory
 		/// </summary>
 		internal Result Validate()
 		{
-			if (StockArea.StockAreaKey <= 0)
+			Result place = ValidatePlace(this);
+			if (place.HasFailed)
 			{
-				return Failure.Of(6030, "Stock area " + StockArea.StockArea + " does not exist.");
-			}
-			if (StockLocation.StockLocationKey <= 0 && !string.IsNullOrEmpty(StockLocation.LocationName))
-			{
-				return Failure.Of(6031, "Stock location " + StockLocation.LocationName + " does not exist in stock area " + StockArea.StockArea + ".");
+				return place;
 			}
 			BeforeSave();
 			if (Database.Query("SELECT STKINFOKEY FROM STOCKINFO WHERE PRTKEY = @p0 AND STKAREAKEY = @p1 AND IFNULL(STKLOCKEY, 0) = @p2 AND ISDELETED = 0 AND STKINFOKEY <> @p3",
 				new object[] { Part.PartKey, StockArea.StockAreaKey, StockLocation.StockLocationKey, StockInformationKey }).Count > 0)
 			{
 				return Failure.Of(6032, "The part already has stock information at this stock area and location.");
+			}
+			return Result.Success;
+		}
+
+		/// <summary>
+		/// Refuses an area that does not exist, and a named location that does not.
+		/// </summary>
+		internal static Result ValidatePlace(IStockInformation info)
+		{
+			if (info.StockArea.StockAreaKey <= 0)
+			{
+				return Failure.Of(6030, "Stock area " + info.StockArea.StockArea + " does not exist.");
+			}
+			if (info.StockLocation.StockLocationKey <= 0 && !string.IsNullOrEmpty(info.StockLocation.LocationName))
+			{
+				return Failure.Of(6031, "Stock location " + info.StockLocation.LocationName + " does not exist in stock area " + info.StockArea.StockArea + ".");
 			}
 			return Result.Success;
 		}
@@ -459,13 +472,10 @@ namespace Welririx.Inventory
 		{
 			if (validate)
 			{
-				if (info.StockArea.StockAreaKey <= 0)
+				Result place = StockInformation.ValidatePlace(info);
+				if (place.HasFailed)
 				{
-					return Failure.Of(6030, "Stock area " + info.StockArea.StockArea + " does not exist.");
-				}
-				if (info.StockLocation.StockLocationKey <= 0 && !string.IsNullOrEmpty(info.StockLocation.LocationName))
-				{
-					return Failure.Of(6031, "Stock location " + info.StockLocation.LocationName + " does not exist in stock area " + info.StockArea.StockArea + ".");
+					return place;
 				}
 				if (this.Cast<IStockInformation>().Any(i => i.StockArea.StockAreaKey == info.StockArea.StockAreaKey
 					&& string.Equals(i.StockLocation.LocationName ?? "", info.StockLocation.LocationName ?? "", StringComparison.OrdinalIgnoreCase)))
@@ -496,18 +506,10 @@ namespace Welririx.Inventory
 		}
 	}
 
-	public class PartLotInfo : Component
-	{
-		public PartLotInfo()
-			: base("Inventory.PartLotInfo")
-		{
-		}
-	}
-
 	public class PartLotInfoCollection : ComponentCollection, IPartLotInfoCollection
 	{
 		public PartLotInfoCollection()
-			: base("Inventory.PartLotInfo", () => new PartLotInfo(), null, null)
+			: base("Inventory.PartLotInfo", () => new Row("Inventory.PartLotInfo"), null, null)
 		{
 		}
 	}
