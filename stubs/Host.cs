@@ -251,10 +251,7 @@ namespace Welririx.UI.Web
 		internal static Result Begin(VisualApplet applet, object[] args)
 		{
 			Result result = applet.SetDefaultValues();
-			MethodInfo initView = applet.GetType().GetMethods().FirstOrDefault(m => m.Name == "InitView" && m.GetParameters().Length == args.Length
-				&& m.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok))
-				?? applet.GetType().GetMethods().First(m => m.Name == "InitView" && m.GetParameters().Length == args.Length);
-			result += (Result)Unwrap(() => initView.Invoke(applet, args));
+			result += (Result)Invoke(applet, "InitView", args);
 			if (TopOf(applet) == null && !string.IsNullOrEmpty(applet.PageUrl))
 			{
 				Push(applet, applet.PageUrl, "page", null);
@@ -342,11 +339,16 @@ namespace Welririx.UI.Web
 			}
 		}
 
+		/// <summary>
+		/// Calls the public method of that name that takes the arguments: one with as many
+		/// parameters first, of those one whose types take them as they are; values are converted.
+		/// </summary>
 		internal static object Invoke(object target, string method, object[] args)
 		{
 			MethodInfo info = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 				.Where(m => m.Name == method)
 				.OrderBy(m => m.GetParameters().Length == args.Length ? 0 : 1)
+				.ThenBy(m => m.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok) ? 0 : 1)
 				.FirstOrDefault(m => m.GetParameters().Length == args.Length || IsParams(m));
 			if (info == null) throw new MissingMethodException(target.GetType().Name, method);
 			object[] actual = IsParams(info) && !(args.Length == 1 && args[0] is object[]) ? new object[] { args }
