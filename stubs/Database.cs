@@ -39,7 +39,7 @@ namespace Welririx.Core.Data
 				{
 					if (s_Connection != null) s_Connection.Dispose();
 					s_Savepoints.Clear();
-					bool fresh = !File.Exists(path);
+					bool fresh = !File.Exists(path) || new FileInfo(path).Length == 0;
 					s_Connection = new SqliteConnection("Data Source=" + path);
 					s_Connection.Open();
 					s_Path = path;
