@@ -6,5 +6,5 @@
 <wx:NavigationBar ID="NavigationBar1" runat="server">
   <wx:Button ID="button1" Text="OK" Method="SaveQtyDescription" runat="server" />
   <wx:Button ID="button2" Text="Cancel" Method="OnCancelClick" runat="server" />
-  <wx:Button ID="button3" Text="Apply" Method="ApplyChanges" runat="server" />
+  <wx:Button ID="button3" Text="Apply" runat="server" />
 </wx:NavigationBar>

@@ -94,6 +94,11 @@ namespace Welririx.UI.Web
 			m_Components.Clear();
 			return Result.Success;
 		}
+
+		internal IEnumerable Components
+		{
+			get { return m_Components.Values; }
+		}
 	}
 
 	public class VisualApplet : IVisualApplet
@@ -123,9 +128,18 @@ namespace Welririx.UI.Web
 
 		#region Template methods
 
+		/// <summary>
+		/// Puts the applet's components back as new ones are: no values, no children.
+		/// </summary>
 		protected internal virtual Result SetDefaultValues()
 		{
-			return Result.Success;
+			Result result = Result.Success;
+			foreach (object component in CompList.Components)
+			{
+				if (component is Component) result += ((Component)component).Clear();
+				else if (component is ComponentCollection) result += ((ComponentCollection)component).Clear();
+			}
+			return result;
 		}
 
 		protected internal virtual void CleanUpStateSettings()

@@ -249,6 +249,11 @@ namespace Welririx.UI.Web.Controls
 		public string DeleteMethod { get; set; }
 
 		/// <summary>
+		/// The applet method that takes the grid's edited rows; UpdateGridRows where none is named.
+		/// </summary>
+		public string UpdateMethod { get; set; }
+
+		/// <summary>
 		/// The component a search grid's rows are, e.g. "Inventory.PartCatalog".
 		/// </summary>
 		public string Component { get; set; }
@@ -545,11 +550,14 @@ namespace Welririx.UI.Web.Controls
 				m_Cells.Add(new KeyValuePair<string, GridCell>(caption, this[column]));
 			}
 
+			/// <summary>
+			/// Sets a cell; an empty value is held as "", as a posted grid state holds it.
+			/// </summary>
 			internal void Set(string column, object value)
 			{
 				GridCell cell = this[column];
 				if (cell == null) m_Cells.Add(new KeyValuePair<string, GridCell>(column, cell = new GridCell()));
-				cell.Value = value;
+				cell.Value = value ?? string.Empty;
 			}
 
 			public override string ToString()

@@ -133,7 +133,9 @@ namespace Welririx.UI.Web
 				GridState.GridRow edited = state.Rows[row - 1];
 				edited.Cells.Set(column, text);
 				if (!state.UpdatedRows.Contains(edited)) state.UpdatedRows.Add(edited);
-				return Run(top, () => top.Applet.UpdateGridRows(state));
+				string method = ((Controls.Grid)top.Controls[state.ID]).UpdateMethod;
+				top.Applet.VContext.SourceID = state.ID;
+				return Run(top, () => method == null ? top.Applet.UpdateGridRows(state) : (Result)Invoke(top.Applet, method, new object[0]));
 			});
 		}
 

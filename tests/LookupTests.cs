@@ -15,7 +15,7 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 		public void CatalogLookupFindsPartsAndDeletesThoseWithoutStock()
 		{
 			string found = Run("open Welririx.Inventory.PartCatalogApplet.CatalogLookupApplet", "show");
-			Assert.Contains("gdPartCatalogLookup: 5 rows", found);
+			Assert.Contains("gdPartCatalogLookup: 6 rows", found);
 			Assert.DoesNotContain("OLD-1", found);
 			Assert.Matches(@"gdPartCatalogLookup: 1 rows\s+1: PartKey=2 PartNumber=NUT-1", Run("set ebPartDescription NUT", "click PerformSearch", "show"));
 

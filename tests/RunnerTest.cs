@@ -19,7 +19,7 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 		private const string SEED = @"
 INSERT INTO PRTCAT (PRTNUM, DESCR, CLASSCODE, ISKIT, ISLOT, ISSERIAL, ISDELETED) VALUES
  ('BOLT-1', 'Hex bolt', 'HW', 0, 0, 0, 0), ('NUT-1', 'Hex nut', 'HW', 0, 0, 0, 0), ('WASH-1', 'Washer', 'HW', 0, 0, 0, 0),
- ('OLD-1', 'Old bolt', 'HW', 0, 0, 0, 1), ('KIT-1', 'Brake kit', 'KT', 1, 0, 0, 0), ('LOT-1', 'Lot part', 'HW', 0, 1, 1, 0);
+ ('OLD-1', 'Old bolt', 'HW', 0, 0, 0, 1), ('KIT-1', 'Brake kit', 'KT', 1, 0, 0, 0), ('LOT-1', 'Lot part', 'HW', 0, 1, 1, 0), ('PIN-1', 'Pin', NULL, 0, 0, 0, 0);
 UPDATE PRTCAT SET COMMENTS = 'Keep dry' WHERE PRTKEY = 5;
 INSERT INTO STOCKAREA (STKAREAKEY, STKAREA, LOCREQ, MULTALLOW, ADMINEMP) VALUES (2, 'MAIN', 1, 0, 'E100'), (3, 'YARD', 0, 1, '');
 INSERT INTO STOCKLOCATION (STKAREAKEY, STKLOC) VALUES (2, 'A-01'), (2, 'A-02'), (2, ''), (3, ''), (3, 'Y-01');

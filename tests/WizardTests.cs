@@ -164,7 +164,7 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 		public void SaveAddsThePartWithItsCollectionsInOneTransaction()
 		{
 			StartWith("cbSubstituteView cbSubstitutedForView cbAssetsView");
-			Run("set cbKit true", "click OpenNextPage", "click OpenKitPartLookupWin", "select gdKitPartResults 2", "click SelectRecord",
+			Run("set cbKit true", "click OpenNextPage", "click OpenKitPartLookupWin", "edit gdKitPartResults 6 QUANTITY 4", "select gdKitPartResults 2 6", "click SelectRecord",
 				"click GetNextPage", "click OpenSubstitutePartLookupWin", "select gdPartResults 3", "click SelectRecord",
 				"click GetNextPage", "click OpenSubstitutedForPartLookupWin", "select gdPartResults 1", "click SelectRecord",
 				"click GetNextPage", "click OnAssetsAdd", "set acAssocAsset_ddl 10", "click PerformSearch", "select gAssetPopup 1", "click OpenQtyDescription", "set ebQuantity 1", "click SaveQtyDescription",
@@ -180,14 +180,31 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 			Assert.Contains("lbPartNumber = NEW-1", saved);
 			long part = (long)Value("SELECT PRTKEY FROM PRTCAT WHERE PRTNUM = 'NEW-1' AND ISKIT = 1 AND ISSTOCKED = 1");
 			Assert.Equal(1L, Value("SELECT COUNT(*) FROM KITPART WHERE PRTKEY = " + part + " AND KITPRTKEY = 2"));
+			Assert.Equal(4.0, Number("SELECT QUANTITY FROM KITPART WHERE PRTKEY = " + part + " AND KITPRTKEY = 7"));
 			Assert.Equal(1L, Value("SELECT COUNT(*) FROM PRTSUB WHERE PRTKEY = " + part + " AND SUBPRTKEY = 3"));
 			Assert.Equal(1L, Value("SELECT COUNT(*) FROM PRTSUB WHERE PRTKEY = 1 AND SUBPRTKEY = " + part));
 			Assert.Equal(1L, Value("SELECT COUNT(*) FROM ASSOCPART WHERE PRTKEY = " + part + " AND ASSETKEY = 1"));
 			Assert.Equal(1L, Value("SELECT COUNT(*) FROM STOCKINFO WHERE PRTKEY = " + part + " AND STKAREAKEY = 3 AND STKLOCKEY = 5"));
 
 			Assert.Contains("ebPartNumber = NEW-1", Run("click OpenInfoviewer", "show"));
-			Assert.StartsWith("view: CatalogApplet AddToCatalog.aspx" + Environment.NewLine, Run(WIZARD, "set ebPartNumber X", "set ebPartDescription Y", "click ClearForm", "click RestartProcess"));
-			Assert.Contains("ebPartDescription = " + Environment.NewLine, Run("show"));
+			Assert.Contains("ebPartDescription = " + Environment.NewLine, Run(WIZARD, "set ebPartNumber X", "set ebPartDescription Y", "click ClearForm", "show"));
+		}
+
+		[Fact]
+		public void NewPartAfterASaveStartsABlankPart()
+		{
+			StartWith("cbSubstituteView");
+			Run("set cbKit true", "click OpenNextPage", "click OpenKitPartLookupWin", "select gdKitPartResults 2", "click SelectRecord",
+				"click GetNextPage", "click OpenSubstitutePartLookupWin", "select gdPartResults 3", "click SelectRecord", "click SaveCatalog");
+			string blank = Run("click RestartProcess", "show");
+			Assert.StartsWith("view: CatalogApplet AddToCatalog.aspx" + Environment.NewLine, blank);
+			Assert.DoesNotContain("NEW-1", blank);
+
+			Assert.StartsWith("view: CatalogApplet PostAddPart.aspx", Run("set ebPartNumber STOOL-2", "click OpenAdditionalInfo", "click SaveCatalog"));
+			string collections = "SELECT (SELECT COUNT(*) FROM KITPART k WHERE k.PRTKEY = p.PRTKEY) + (SELECT COUNT(*) FROM PRTSUB s WHERE s.PRTKEY = p.PRTKEY)"
+				+ " + (SELECT COUNT(*) FROM ASSOCPART a WHERE a.PRTKEY = p.PRTKEY) + (SELECT COUNT(*) FROM STOCKINFO i WHERE i.PRTKEY = p.PRTKEY) FROM PRTCAT p WHERE ISKIT = ";
+			Assert.Equal(0L, Value(collections + "0 AND PRTNUM = 'STOOL-2' AND IFNULL(DESCR, '') = ''"));
+			Assert.Equal(2L, Value(collections + "1 AND PRTNUM = 'NEW-1'"));
 		}
 	}
 }
