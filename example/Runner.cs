@@ -52,6 +52,8 @@ namespace Welririx.Inventory.PartCatalogApplet.Runner
 					return s_Host.Edit(words[1], int.Parse(words[2]), words[3], string.Join(" ", words.Skip(4).Select(Text)));
 				case "delete":
 					return s_Host.Delete(words[1], int.Parse(words[2]));
+				case "close":
+					return s_Host.CloseTop();
 				case "show":
 					return s_Host.Show();
 				case "html":

@@ -152,7 +152,7 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// Shows the applet; its page is PageUrl unless it shows another.
+		/// Shows the applet: the applet opens its page, window or search page.
 		/// </summary>
 		public virtual Result InitView()
 		{

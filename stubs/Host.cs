@@ -155,6 +155,15 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
+		/// Does what the close box of the window on top does: closes that window or modal page, or
+		/// the applet whose last view it is, as when the applet closes itself with no results.
+		/// </summary>
+		public string CloseTop()
+		{
+			return Command(() => Top == null ? Result.Success : Close(Top.Applet, new object[0]));
+		}
+
+		/// <summary>
 		/// The current view's control values and grid rows.
 		/// </summary>
 		public string Show()
@@ -247,18 +256,13 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>
-		/// Sets the applet's defaults, calls the InitView that takes the arguments, and shows its
-		/// page if InitView showed none.
+		/// Sets the applet's defaults and calls the InitView that takes the arguments; an applet
+		/// whose InitView opened no view shows nothing.
 		/// </summary>
 		internal static Result Begin(VisualApplet applet, object[] args)
 		{
 			Result result = applet.SetDefaultValues();
-			result += (Result)Invoke(applet, "InitView", args);
-			if (TopOf(applet) == null && !string.IsNullOrEmpty(applet.PageUrl))
-			{
-				Push(applet, applet.PageUrl, "page", null);
-			}
-			return result;
+			return result + (Result)Invoke(applet, "InitView", args);
 		}
 
 		internal static Frame Push(VisualApplet applet, string url, string kind, string title)

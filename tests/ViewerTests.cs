@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
@@ -152,6 +153,10 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 			shown = Run(VIEWER + "1", STOCK_TAB, "click UpdatePartStockInformation 1", "click OnOpenSerialAndLot", "show");
 			Assert.Contains("> modal PartLot.aspx", shown);
 			Assert.Contains("1: PRTLOTKEY=1 LOTNUM=L1", shown);
+
+			string unsaved = Run(VIEWER + "6", STOCK_TAB, "click OpenStockInformationWin", "set ebStockArea YARD", "click OnOpenSerialAndLot");
+			Assert.Equal("view: window CatalogViewer.aspx > modal PartStockInformation.aspx" + Environment.NewLine, unsaved);
+			Assert.Equal("view: window CatalogViewer.aspx" + Environment.NewLine, Run("click ClosePartStockInformation"));
 		}
 
 		/// <summary>
