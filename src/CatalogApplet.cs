@@ -123,8 +123,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 					// Populate the values for the Stock Information page
 					if( VContext.Page.ViewPage == "PartStockInformation.aspx" )
 					{
-						// If no stock information component is in the list, the quantity lines
-						// below throw and are reported through OpenErrorBox.
+						// With no stock information component in the list, the boxes are left
+						// as they are.
 						IStockInformation oInfo = (IStockInformation) CompList.GetByID( m_STOCKINFORMATION );
 
 						if( oInfo != null )
@@ -137,34 +137,34 @@ namespace Welririx.Inventory.PartCatalogApplet
 								oPLCB.ToolTip = "Primary Location cannot be unchecked. You may choose some other location as primary location.";
 								oPLCB.Enabled = false;
 							}
-						}
 
-						EditBox ebOH = (EditBox) this.GetByID( "ebOnHand" );
-						ebOH.Value = oInfo.QuantityOnHand;
+							EditBox ebOH = (EditBox) this.GetByID( "ebOnHand" );
+							ebOH.Value = oInfo.QuantityOnHand;
 
-						EditBox ebA = (EditBox) this.GetByID( "ebAvailable" );
-						ebA.Value = oInfo.QuantityAvailable;
+							EditBox ebA = (EditBox) this.GetByID( "ebAvailable" );
+							ebA.Value = oInfo.QuantityAvailable;
 
-						EditBox ebR = (EditBox) this.GetByID( "ebReserved" );
-						ebR.Value = oInfo.QuantityReserved;
+							EditBox ebR = (EditBox) this.GetByID( "ebReserved" );
+							ebR.Value = oInfo.QuantityReserved;
 
-						// Only keys above 1 lock the area and location boxes, so rows added in
-						// this wizard, which carry negative keys from m_GRIDCOUNTER, stay
-						// editable.
-						if( oInfo.StockInformationKey > 1 )
-						{
-							EditBox ebSAArea = (EditBox) this.GetByID("ebStockArea");
-						
-							if( ebSAArea != null )
+							// Only keys above 1 lock the area and location boxes, so rows added in
+							// this wizard, which carry negative keys from m_GRIDCOUNTER, stay
+							// editable.
+							if( oInfo.StockInformationKey > 1 )
 							{
-								ebSAArea.Enabled = false;
-							}
-
-							EditBox ebSLArea = (EditBox) this.GetByID("ebLocationName");
+								EditBox ebSAArea = (EditBox) this.GetByID("ebStockArea");
 						
-							if( ebSLArea != null )
-							{
-								ebSLArea.Enabled = false;
+								if( ebSAArea != null )
+								{
+									ebSAArea.Enabled = false;
+								}
+
+								EditBox ebSLArea = (EditBox) this.GetByID("ebLocationName");
+						
+								if( ebSLArea != null )
+								{
+									ebSLArea.Enabled = false;
+								}
 							}
 						}
 
@@ -355,7 +355,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 					catch (ResultException re)
 					{
 						// Code 6007 thrown during the save is reported as PartExists; every
-						// ResultException rolls the transaction back.
+						// ResultException rolls the transaction back and is returned.
+						result = re.Result;
 						if (re.Result.Code == 6007)
 						{
 							string sError = "PartExists";
@@ -1361,15 +1362,15 @@ namespace Welririx.Inventory.PartCatalogApplet
 										// determine if you need to issue a warning...
 										IAsset oAsset = NewComponent<IAsset>();
 										oAsset.AssetKey = row.Cells["AssetKey"].Value.CastToInt();
-										// Results are accumulated with +=, so one failed asset
-										// load also stops every later asset in the selection from
-										// being linked.
-										result += oAsset.LoadByKey();
+										// Each asset is linked on its own load; the results are
+										// accumulated with +=.
+										Result loaded = oAsset.LoadByKey();
+										result += loaded;
 
 										// An asset that is not a system type is linked only if its
 										// type has the AssocParts attribute; otherwise a single
 										// message is shown after the loop.
-										if( result.IsSuccess && (result.IsNoDataFound == false) )
+										if( loaded.IsSuccess && (loaded.IsNoDataFound == false) )
 										{
 											if( oAsset.AssetType.IsSystemType() == false )
 											{
@@ -1704,14 +1705,14 @@ namespace Welririx.Inventory.PartCatalogApplet
 						{
 							// remove the current unedited info
 							int index = int.Parse( this.GetStateValue("ComponentIndex").ToString() );
+							IStockInformation original = (IStockInformation)((ComponentCollection)part.PartStockInformation)[index];
 							((ComponentCollection)part.PartStockInformation).RemoveAt( index );
 
-							// save the modified data
+							// save the modified data; a refused copy puts the unedited info back
 							info.Part.PartNumber = part.PartNumber;
-							// In this edit branch the result of ValidateAndAdd is not kept, so the
-							// window is refreshed and the working copy dropped whether or not the
-							// add succeeded.
-							part.PartStockInformation.ValidateAndAdd( info, true );
+							result += part.PartStockInformation.ValidateAndAdd( info, true );
+							if( result.HasFailed )
+								part.PartStockInformation.ValidateAndAdd( original, false );
 							
 							this.IsClean = true;
 

@@ -1316,8 +1316,9 @@ namespace Welririx.Inventory.PartCatalogApplet
 								{
 									IAsset asset = this.NewComponent<IAsset>();
 									asset.AssetKey = Converter.CastToInt(gr.Cells["AssetKey"].Value);
-									result += asset.LoadByKey();
-									if (result.IsSuccess && !(result.IsNoDataFound))
+									Result loaded = asset.LoadByKey();
+									result += loaded;
+									if (loaded.IsSuccess && !(loaded.IsNoDataFound))
 									{
 										// System asset types are always accepted. Other types must
 										// carry the AssocParts attribute, or the row is skipped
@@ -1387,7 +1388,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 			//which will delete the row from the database via the atom/cc.
 			if (gs.Bind.EndsWith("AssociatedAssets"))
 			{
-				base.DeleteGridRows(gs);
+				result = base.DeleteGridRows(gs);
 			}
 			else
 			{
@@ -1426,7 +1427,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 							{
 								if (atom.Kit.PartKey == key)
 								{
-									result = atom.Delete();
+									result += atom.Delete();
 									cc.Remove(atom);
 									break;
 								}
@@ -1439,7 +1440,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 						{
 							if (atom.Substitute.PartKey == key)
 							{
-								result = atom.Delete();
+								result += atom.Delete();
 								cc.Remove(atom);
 								break;
 							}
@@ -1451,9 +1452,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 						{
 							if (atom.Part.PartKey == key)
 							{
-								// Unlike the other branches, this delete result is not recorded,
-								// so a failure here does not roll the transaction back.
-								atom.Delete();
+								result += atom.Delete();
 								cc.Remove(atom);
 								break;
 							}
@@ -1493,7 +1492,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 			//which will update the row in the database via the atom/cc.
 			if (gs.Bind.EndsWith("AssociatedAssets"))
 			{
-				base.UpdateGridRows(gs);
+				result = base.UpdateGridRows(gs);
 			}
 			else
 			{
@@ -1530,9 +1529,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 							if (atom.Kit.PartKey == key)
 							{
 								atom.Quantity = qty;
-								// result is overwritten for each row, so only the last updated row
-								// decides commit or rollback.
-								result = atom.Update();
+								result += atom.Update();
 								break;
 							}
 						}

@@ -303,9 +303,10 @@ namespace Welririx.Inventory.PartCatalogApplet
             if (partCatalog != null)
             {
                 partCatalog.PartKey = nSelectedKey;
-                // The load result is ignored, so a failed load leaves whatever quantities the
-                // component already held.
-                partCatalog.LoadByKey();
+                // A part that does not load is taken as one without stock.
+                result = partCatalog.LoadByKey();
+                if (result.HasFailed || result.IsNoDataFound)
+                    return null;
 
                 foreach (IStockInformation stockInfo in partCatalog.PartStockInformation)
                 {

@@ -293,7 +293,8 @@ namespace Welririx.Inventory.PartCatalogApplet
                 result += AddExpireOperative(wheres, "AssetManagement", "Asset");
             }
 
-                result = base.PerformSearch(wheres, substitute);
+                if (result.IsSuccess)
+                    result = base.PerformSearch(wheres, substitute);
 
                 // Non-short-circuit & evaluates both sides; on failure the asset view shows the
                 // "SearchCriteriaRequired" validation message.

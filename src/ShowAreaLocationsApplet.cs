@@ -102,13 +102,13 @@ namespace Welririx.Inventory.PartCatalogApplet
 			String searchCriteria = GetDecoratedName("ebStockArea");
 			if (searchCriteria != null)
 			{
-				stockareastr = GetControlValue (searchCriteria) as String;
+				stockareastr = GetControlValue (searchCriteria) as String ?? stockareastr;
 			}
 
 			String searchCriteriaLoc = GetDecoratedName("ebStockLocation");
 			if (searchCriteriaLoc != null)
 			{
-				stocklocationstr = GetControlValue (searchCriteriaLoc) as String;
+				stocklocationstr = GetControlValue (searchCriteriaLoc) as String ?? stocklocationstr;
 			}
 
 
@@ -164,6 +164,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 			if (result.IsSuccess)
 			{
 				result = source.Select_AsSingleTable(operatives, filters, orders, out ds);
+				if (result.HasFailed) return result;
 				// Row numbers and captions are applied again after every page change.
 				ds.Tables[0].AfterPage += new EventHandler<PagerEventArgs>(StockLocation_AfterPage);
 				// Extra column filled with row numbers by InsertRowNumbers, used by the hidden

@@ -83,6 +83,12 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 			Run("edit gdKitPart 1 gcKitQuantity 6", "delete gdKitPart 2");
 			Assert.Equal(6.0, Number("SELECT QUANTITY FROM KITPART WHERE PRTKEY = 5 AND KITPRTKEY = 2"));
 			Assert.Equal(1L, Value("SELECT COUNT(*) FROM KITPART WHERE PRTKEY = 5"));
+
+			// One failed row update rolls back the others edited with it.
+			Run("click OpenKitPartLookupWin", "select gdKitPartResults 1", "click SelectRecord");
+			Database.Execute("DELETE FROM KITPART WHERE PRTKEY = 5 AND KITPRTKEY = 2");
+			Assert.Contains("result: Error 2018", Run("edit gdKitPart 1 gcKitQuantity 4", "edit gdKitPart 2 gcKitQuantity 5"));
+			Assert.Equal(1.0, Number("SELECT QUANTITY FROM KITPART WHERE PRTKEY = 5 AND KITPRTKEY = 1"));
 		}
 
 		[Fact]

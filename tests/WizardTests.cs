@@ -158,6 +158,13 @@ namespace Welririx.Inventory.PartCatalogApplet.Tests
 			Run("click SavePartStockInformation");
 			Assert.EndsWith("modal StorageDeleteConfirm.aspx" + Environment.NewLine, Run("click SetViewPage /AddToCatalog.aspx", "set cbStorageView false", "click OnStorageChange"));
 			Assert.Contains("gdStorage: 0 rows", Run("click OnStorageDeleteConfirmCancel", "click SetViewPage /AddToCatalogStorageInfo.aspx", "delete gdStorage 1", "show"));
+
+			// An edit that is refused keeps the record as it was.
+			string two = Run("click OpenStockInformationWin", "set ebStockArea YARD", "set ebLocationName Y-01", "click SavePartStockInformation",
+				"click OpenStockInformationWin", "set ebStockArea YARD", "click SavePartStockInformation", "show");
+			key = Regex.Match(two, @"2: gcStockInformationKey=(-\d+) gcStockArea=YARD gcLocation= ").Groups[1].Value;
+			Assert.Contains("result: Error 6032", Run("click UpdatePartStockInformation " + key, "set ebLocationName Y-01", "click SavePartStockInformation"));
+			Assert.Contains("gdStorage: 2 rows", Run("show"));
 		}
 
 		[Fact]
