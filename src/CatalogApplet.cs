@@ -495,12 +495,12 @@ namespace Welririx.Inventory.PartCatalogApplet
 			try
 			{
 
-				string nextPageURL = this.RetrievePrevPage();
+				string prevPageURL = this.RetrievePrevPage();
 			
 				// Moves the index back after reading the previous page's URL.
 				this.DecrementPageIndex();
 
-				result = this.SetViewPage( this.PagePath + "/" + nextPageURL );
+				result = this.SetViewPage( this.PagePath + "/" + prevPageURL );
 			}
 			catch(Exception e)
 			{
@@ -632,9 +632,9 @@ namespace Welririx.Inventory.PartCatalogApplet
 					}
 					else
 					{
-						int index_2_removed = this.RemoveCurrentPageAtIndexTwo ("AddToCatalogKitInfo.aspx");
-						// Next is disabled only when the kit page was removed from index two.
-						if (index_2_removed == 2)
+						int pageCount = this.RemoveCurrentPageAtIndexTwo ("AddToCatalogKitInfo.aspx");
+						// Next is disabled only when the two opening pages are all that is left.
+						if (pageCount == 2)
 						{
 							result += Page.AddCommand((new CmdSetInternalButtonDisabled("btnInfoNext", true )));
 						}
@@ -728,8 +728,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 					result = part.KitParts.Clear();
 				}
 
-				int index_2_removed = this.RemoveCurrentPageAtIndexTwo ("AddToCatalogKitInfo.aspx");
-				if (index_2_removed == 2)
+				int pageCount = this.RemoveCurrentPageAtIndexTwo ("AddToCatalogKitInfo.aspx");
+				if (pageCount == 2)
 				{
 					this.EnableControl( "btnInfoNext", false );
 				}

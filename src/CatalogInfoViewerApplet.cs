@@ -426,10 +426,10 @@ namespace Welririx.Inventory.PartCatalogApplet
 			return ret;
 		}
 
-		public bool KitAlreadyChanged(IPartCatalog atom)
+		public bool KitUnchanged(IPartCatalog atom)
 		{
 			// True means the checkbox still matches the value captured when the part was loaded,
-			// so the kit flag is unchanged. The name reads the other way round.
+			// so the kit flag is unchanged.
 			if ( this.GetStateValue("OriginalKitValue").ToString() == atom.IsKit.ToString())
 				return true;
 			else
@@ -443,13 +443,13 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 			IPartCatalog atom = (IPartCatalog)this.CompList.GetByID(m_PARTCATALOG);
 			double total = GetStockTotal(atom);
-			bool OrigKitValue = this.KitAlreadyChanged(atom);
+			bool kitUnchanged = this.KitUnchanged(atom);
 
 			// While any lot quantity is in stock, the kit flag may not be changed. A changed
 			// checkbox is reset to the original value.
 			if (total > 0)
 			{
-				if (!OrigKitValue)
+				if (!kitUnchanged)
 				{
 					string message = "DeleteKit";
 					result += LoadLocalString(ref message, "DeleteKit");
@@ -677,8 +677,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 								//refresh the screen.
 								string name = GetDecoratedName("gdSubstitutePart");
-								GridState gsKitPart = (GridState)GetControlValue(name);
-								gsKitPart.Refresh(true);
+								GridState gsSubstitutePart = (GridState)GetControlValue(name);
+								gsSubstitutePart.Refresh(true);
 							}
 						}
 						catch (Exception e)
@@ -1116,8 +1116,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 			try
 			{
-				string originalKey = "SubstitutedFor";
-				result = this.CallChildApplet("Welririx.Inventory.PartCatalogApplet.KitPartLookupApplet", new EventDelegate(OnSelectSubstitutedForPart), originalKey);
+				string kitOrSubstitute = "SubstitutedFor";
+				result = this.CallChildApplet("Welririx.Inventory.PartCatalogApplet.KitPartLookupApplet", new EventDelegate(OnSelectSubstitutedForPart), kitOrSubstitute);
 			}
 			catch(Exception e)
 			{

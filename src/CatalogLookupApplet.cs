@@ -156,7 +156,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 			try
 			{
 
-                ArrayList deletedParts = new ArrayList();
+                ArrayList partsWithStock = new ArrayList();
 				ArrayList selectedParts = new ArrayList();
 				// Get key from state (get the Selected Keys)
 				selectedParts = (ArrayList) GetStateValue("DeletedKey");
@@ -177,27 +177,26 @@ namespace Welririx.Inventory.PartCatalogApplet
 						}
                         else
                         {
-                            // Despite the name, this list holds part numbers that were NOT deleted
-                            // because they still have stock.
-                            deletedParts.Add(sPartNumber);
+                            // Parts that still have stock are kept and listed.
+                            partsWithStock.Add(sPartNumber);
                         }
 					}
 
-					if (deletedParts.Count > 0)
+					if (partsWithStock.Count > 0)
 					{
                         // Builds a quoted, comma-separated list, e.g. A1 and B2 become 'A1', 'B2'.
                         string partList = "";
-                        bool partsDeleted = false;
-                        for (int i = 0; i < deletedParts.Count; i++)
+                        bool partListed = false;
+                        for (int i = 0; i < partsWithStock.Count; i++)
                         {
-                            if (partsDeleted)
+                            if (partListed)
                             {
-                                partList += ", '" + deletedParts[i] + "'";
+                                partList += ", '" + partsWithStock[i] + "'";
                             }
                             else
                             {
-                                partList += "'" + deletedParts[i] + "'";
-                                partsDeleted = true;
+                                partList += "'" + partsWithStock[i] + "'";
+                                partListed = true;
                             }
                         }
 
@@ -261,14 +260,14 @@ namespace Welririx.Inventory.PartCatalogApplet
 			
 			// get the part keys from the part catalog grid
 			string gridName = GetDecoratedName("gdPartCatalogLookup");
-			GridState gridJobList = (GridState)GetControlValue(gridName);
+			GridState gridPartCatalog = (GridState)GetControlValue(gridName);
 			int nPartKey = 0;
-			if (gridJobList != null) 
+			if (gridPartCatalog != null) 
 			{
-				if (gridJobList.SelectedRows.Count > 0)
+				if (gridPartCatalog.SelectedRows.Count > 0)
 				{
 					// Get selected ID keys 
-					foreach (GridState.GridRow row in gridJobList.SelectedRows) 
+					foreach (GridState.GridRow row in gridPartCatalog.SelectedRows) 
 					{
 						// Throws if a selected row has no PartKey value or a non-numeric one.
 						nPartKey = int.Parse(row.Cells["PartKey"].Value.ToString());
