@@ -129,9 +129,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 						if( oInfo != null )
 						{
-							bool nPrimLoc = oInfo.PrimaryLocation;
-
-							if( nPrimLoc == true )
+							if( oInfo.PrimaryLocation )
 							{
 								CheckBox oPLCB = (CheckBox) this.GetByID( "cbPrimaryLocation" );
 								oPLCB.ToolTip = "Primary Location cannot be unchecked. You may choose some other location as primary location.";
@@ -323,8 +321,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 								{
 									this.IsClean = true;
 
-									string msg = "";
-									msg = " was successfully created. To create another Part, press the New Part button.";
+									string msg = " was successfully created. To create another Part, press the New Part button.";
 
 
 									// The message passed in the query string is the suffix shown
@@ -616,7 +613,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 			if ((bool) GetControlValue("cbKit"))
 			{
-				result += Page.AddCommand((new CmdSetInternalButtonDisabled("btnInfoNext", false )));
+				result += Page.AddCommand(new CmdSetInternalButtonDisabled("btnInfoNext", false ));
 			}
 			else
 			{
@@ -636,7 +633,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 						// Next is disabled only when the two opening pages are all that is left.
 						if (pageCount == 2)
 						{
-							result += Page.AddCommand((new CmdSetInternalButtonDisabled("btnInfoNext", true )));
+							result += Page.AddCommand(new CmdSetInternalButtonDisabled("btnInfoNext", true ));
 						}
 					}
 				}
@@ -1544,8 +1541,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 			
 			IStockInformation oInfo = (IStockInformation) CompList.GetByID( m_STOCKINFORMATION );
 
-			string sAreaName = ((object)GetControlValue("ebStockArea")).ToString();
-			string sLocName = ((object)GetControlValue("ebLocationName")).ToString();
+			string sAreaName = GetControlValue("ebStockArea").ToString();
+			string sLocName = GetControlValue("ebLocationName").ToString();
 		
 			if (oInfo != null)
 			{
@@ -1611,7 +1608,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 					// The multiples check runs only when the area forbids more than one part per
 					// location and a location name was entered.
-					if (okToProceed && !oInfo.StockArea.AreMultiplesPerLocationAllowed && (sLocName !=null && sLocName.ToString().Length > 0))
+					if (okToProceed && !oInfo.StockArea.AreMultiplesPerLocationAllowed && (sLocName !=null && sLocName.Length > 0))
 					{
 						#region Check if area prohibits multiples per stock location:
 						IStockLocation oLocation = NewComponent<IStockLocation>();
@@ -1920,7 +1917,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 			{
 				// Find updated record via the PartKey, since recNo will vary after row has been updated
 			
-				partKey = int.Parse( (row.Cells["gcKitPartKey"].Value).ToString() );
+				partKey = int.Parse( row.Cells["gcKitPartKey"].Value.ToString() );
 				dQuantity = double.Parse( row.Cells["gcQuantity"].Value.ToString() );
 
 				foreach( IKitPart part in cCollection )
@@ -1975,7 +1972,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 			Result result = Core.Result.Success;
 
 			// Pass in the AreaName value of "AreaName" control to the popup
-			string areaName =((object)GetControlValueContaining("ebStockArea")).ToString();
+			string areaName = GetControlValueContaining("ebStockArea").ToString();
 
 			result = CallChildApplet(
 				"Welririx.Inventory.Setup.StockAreaPopupApplet",

@@ -115,7 +115,7 @@ namespace Welririx.Inventory.PartCatalogApplet
         {
             Result result = Result.Success;
 
-            ArrayList selectedKeys = new ArrayList();
+            ArrayList selectedKeys;
             result = GetPartKeys(out selectedKeys);
             // No selection means GetPartKeys has already shown the "SelectItem" message, so no
             // dialog is opened.
@@ -157,9 +157,8 @@ namespace Welririx.Inventory.PartCatalogApplet
 			{
 
                 ArrayList partsWithStock = new ArrayList();
-				ArrayList selectedParts = new ArrayList();
 				// Get key from state (get the Selected Keys)
-				selectedParts = (ArrayList) GetStateValue("DeletedKey");
+				ArrayList selectedParts = (ArrayList) GetStateValue("DeletedKey");
 
 				// Throws if "DeletedKey" was never saved; the catch reports it through the error
 				// box.
@@ -235,7 +234,7 @@ namespace Welririx.Inventory.PartCatalogApplet
         {
             Result result = Result.Success;
             
-            IPartCatalog part = (IPartCatalog)CompList.GetById<IPartCatalog>(m_PARTCATALOG);
+            IPartCatalog part = CompList.GetById<IPartCatalog>(m_PARTCATALOG);
 
             if (part != null)
             {

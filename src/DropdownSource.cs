@@ -23,7 +23,7 @@ namespace Welririx.Inventory.PartCatalogApplet
 		{
 			// Reads only the COSTINGMETHOD node of the XML configuration; the returned Result
 			// reports whether it was found.
-			return FindNode(out @reader, "COSTINGMETHOD");
+			return FindNode(out reader, "COSTINGMETHOD");
 		}
 	}
 }

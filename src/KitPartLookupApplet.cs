@@ -378,7 +378,7 @@ namespace Welririx.Inventory.PartCatalogApplet
                 // parent delegate.
                 if (VContext.Session[SessionModal] != null && !(bool)VContext.Session[SessionModal])
                 {
-                    if ((VContext.ControlValues[SearchApplet.ReturnEditBoxColumnId]) != null)
+                    if (VContext.ControlValues[SearchApplet.ReturnEditBoxColumnId] != null)
                     {
                         result = CloseView(resultsGrid, VContext.ControlValues[SearchApplet.ReturnEditBoxColumnId] as string);
                     }
@@ -396,7 +396,7 @@ namespace Welririx.Inventory.PartCatalogApplet
                         ParentDelegate = new VisualDelegate(null, "Welririx.Search.SearchApplet", "SystemPopupClosed");
                     }
 
-                    if ((VContext.ControlValues[SearchApplet.ReturnEditBoxColumnId]) != null)
+                    if (VContext.ControlValues[SearchApplet.ReturnEditBoxColumnId] != null)
                     {
                         result = CloseModalView(resultsGrid, VContext.ControlValues[SearchApplet.ReturnEditBoxColumnId] as string);
                     }

@@ -111,7 +111,7 @@ namespace Welririx.Inventory.PartCatalogApplet {
             StringCollection pageList = (StringCollection)this.GetStateValue(m_PAGE_LIST);
             if (pageList != null) {
                 int iIndex = (int)this.GetStateValue(m_PAGE_INDEX);
-                strPageUrl = (String)pageList[iIndex - 2];
+                strPageUrl = pageList[iIndex - 2];
             }
             return strPageUrl;
         }
@@ -124,7 +124,7 @@ namespace Welririx.Inventory.PartCatalogApplet {
             StringCollection pageList = (StringCollection)this.GetStateValue(m_PAGE_LIST);
             if (pageList != null && pageList.Count > 0) {
                 int iIndex = (int)this.GetStateValue(m_PAGE_INDEX);
-                strPageUrl = (String)pageList[iIndex - 1];
+                strPageUrl = pageList[iIndex - 1];
                 int iPos = strPageUrl.IndexOf("?");
                 if (iPos > 0) {
                     strPageUrl = strPageUrl.Substring(0, iPos);
@@ -142,7 +142,7 @@ namespace Welririx.Inventory.PartCatalogApplet {
             StringCollection pageList = (StringCollection)this.GetStateValue(m_PAGE_LIST);
             if (pageList != null && pageList.Count > 0) {
                  int iIndex = (int)this.GetStateValue(m_PAGE_INDEX);
-                strPageUrl=  (String)pageList[iIndex];
+                strPageUrl=  pageList[iIndex];
                 int iPos = strPageUrl.IndexOf("?");
 
                 if (iPos > 0) {

@@ -79,13 +79,13 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 			// A missing stock record is treated as nothing to show: no page is chosen and no
 			// window opens, but the result is still returned.
-			if ((result).IsSuccess && !(result).IsNoDataFound)
+			if (result.IsSuccess && !result.IsNoDataFound)
 			{
 				// Serialized parts get a serial page, with lots too if lot tracked; any part not
 				// serialized gets the lot-only page, even one not tracked by lot.
-				if ((stockInformation.Part).IsSerialized)
+				if (stockInformation.Part.IsSerialized)
 				{
-					if ((stockInformation.Part).IsTrackedByLotNumber)
+					if (stockInformation.Part.IsTrackedByLotNumber)
 					{
 						_Page = _serialAndLotPage;
 					}
