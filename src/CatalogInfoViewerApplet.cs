@@ -577,17 +577,14 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 							if (result.IsSuccess)
 							{
-								if (result.IsSuccess)
-								{
-									// The collection is reloaded from the database rather than
-									// kept in memory, for the reason given in the comment above.
-									parent.KitParts.Load();
+								// The collection is reloaded from the database rather than
+								// kept in memory, for the reason given in the comment above.
+								parent.KitParts.Load();
 
-									//refresh the screen.
-									string name = GetDecoratedName("gdKitPart");
-									GridState gsKitPart = (GridState)GetControlValue(name);
-									gsKitPart.Refresh(true);
-								}
+								//refresh the screen.
+								string name = GetDecoratedName("gdKitPart");
+								GridState gsKitPart = (GridState)GetControlValue(name);
+								gsKitPart.Refresh(true);
 							}
 						}
 						catch (Exception e)
@@ -911,18 +908,15 @@ namespace Welririx.Inventory.PartCatalogApplet
 
 							if (result.IsSuccess)
 							{
-								if (result.IsSuccess)
-								{
-									// The part is reloaded by its saved key so the storage grid
-									// shows the new row and the totals from the database.
-									parent.PartKey = Converter.CastToInt(this.GetStateValue("PartKey"));
-									parent.LoadByKey();
+								// The part is reloaded by its saved key so the storage grid
+								// shows the new row and the totals from the database.
+								parent.PartKey = Converter.CastToInt(this.GetStateValue("PartKey"));
+								parent.LoadByKey();
 
-									//refresh the screen.
-									string name = GetDecoratedName("gdStorage");
-									GridState gsStorage = (GridState)GetControlValue(name);
-									gsStorage.Refresh(true);
-								}
+								//refresh the screen.
+								string name = GetDecoratedName("gdStorage");
+								GridState gsStorage = (GridState)GetControlValue(name);
+								gsStorage.Refresh(true);
 							}
 						}
 					}
